@@ -51,7 +51,7 @@ namespace KSoViepiBD
         /// Opens a new channel with the stored endpoint values, then replays the stored login.
         /// Set_Appserver and ProgramLogin must each have run once, or the replay uses null values.
         /// Only a login result of 1 counts as failure. A communication or timeout failure inside
-        /// ProgramLogin returns 0, so it passes through here without an error.
+        /// ProgramLogin returns 1, so it is reported here as a COMException.
         /// </summary>
         private void InicializaServer()
         {
@@ -336,7 +336,7 @@ namespace KSoViepiBD
         /// <summary>
         /// Saves the payload before the cast, so even a payload that fails the cast is what
         /// InicializaServer later replays. The return code comes from the service. On a
-        /// communication failure or timeout, this returns 0 with the exception text in p_txtError
+        /// communication failure or timeout, this returns 1 with the exception text in p_txtError
         /// and 0 in p_data_out, instead of throwing.
         /// </summary>
         public int ProgramLogin(
@@ -364,13 +364,13 @@ namespace KSoViepiBD
             {
                 p_data_out = (object)0;
                 p_txtError = ex.Message;
-                return 0;
+                return 1;
             }
             catch (System.TimeoutException ex)
             {
                 p_data_out = (object)0;
                 p_txtError = ex.Message;
-                return 0;
+                return 1;
             }
             catch (Exception ex)
             {
@@ -430,13 +430,15 @@ namespace KSoViepiBD
         }
         /// <summary>
         /// Stores the endpoint values before building the channel, so a later reconnect targets the
-        /// same endpoint. Each call replaces the channel, which drops any session and login held by
-        /// the previous one.
+        /// same endpoint. Each call aborts and replaces the channel, which drops any session and
+        /// login held by the previous one.
         /// </summary>
         public void Set_Appserver(string valueA, string valueB)
         {
             g_valueA = valueA;
             g_valueB = valueB;
+            if (com != null)
+                ((System.ServiceModel.IClientChannel)com).Abort();
             com = new KactusDiscovery.ServiceWrapper<ServiceReference.IKSoViepiWCF>(
                                 valueA,
                                 valueB
