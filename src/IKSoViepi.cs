@@ -2,12 +2,6 @@
 
 namespace KSoViepiBD
 {
-    using System;
-    using System.CodeDom.Compiler;
-    using System.ServiceModel;
-    using System.Runtime.InteropServices;
-
-
     /// <summary>
     /// Custom COM interface for the login, generic and lookup calls. The data-provider calls come
     /// from Midas.IAppServer. Method order fixes the vtable layout, so reorder only together with

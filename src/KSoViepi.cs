@@ -3,9 +3,6 @@
 namespace KSoViepiBD
 {
     using System;
-    using System.ServiceModel;
-    using System.ServiceModel.Channels;
-    using KSoViepiBD.ServiceReference;
 
 
     /// <summary>
