@@ -112,7 +112,7 @@ namespace KSoViepiBD
 
             object[] pv;
 
-            if (Params is object[] && !(Params is System.DBNull))
+            if (Params is object[])
             {
                 pv = (object[])Params;
             }
@@ -344,9 +344,8 @@ namespace KSoViepiBD
             try
             {
                 g_data_in = p_data_in;
-                object[] oo = (object[])p_data_in;
                 object[] oout;
-                int ret = com.ProgramLogin(oo, out oout, out p_txtError);
+                int ret = com.ProgramLogin((object[])p_data_in, out oout, out p_txtError);
                 p_data_out = oout;
 
                 return ret;
@@ -359,13 +358,13 @@ namespace KSoViepiBD
             }
             catch (System.ServiceModel.CommunicationException ex)
             {
-                p_data_out = (object)0;
+                p_data_out = 0;
                 p_txtError = ex.Message;
                 return 1;
             }
             catch (System.TimeoutException ex)
             {
-                p_data_out = (object)0;
+                p_data_out = 0;
                 p_txtError = ex.Message;
                 return 1;
             }
@@ -506,10 +505,8 @@ namespace KSoViepiBD
         {
             try
             {
-                object[] oo;
-                oo = (object[])pArrPrograma;
                 object[] oout;
-                com.BuscarPathProgramaArreglo(oo, pStParams, pStTipUsua, pStCodUsua, out oout);
+                com.BuscarPathProgramaArreglo((object[])pArrPrograma, pStParams, pStTipUsua, pStCodUsua, out oout);
                 pDataOUT = oout;
 
             }
@@ -535,11 +532,7 @@ namespace KSoViepiBD
         {
             try
             {
-                object[] oo;
-                oo = (object[])pDataIN;
-                int ret = com.GenerarRMT(oo);
-
-                return ret;
+                return com.GenerarRMT((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -563,9 +556,7 @@ namespace KSoViepiBD
         {
             try
             {
-                object[] oo;
-                oo = (object[])pDataIN;
-                com.AsignaEmpresa(oo);
+                com.AsignaEmpresa((object[])pDataIN);
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -593,10 +584,8 @@ namespace KSoViepiBD
         {
             try
             {
-                object[] oo;
-                oo = (object[])pDataIN;
                 object[] oout;
-                int ret = com.EjecutarSQL(oo, out oout, out pStError);
+                int ret = com.EjecutarSQL((object[])pDataIN, out oout, out pStError);
                 pDataOUT = oout;
 
                 return ret;
@@ -608,10 +597,8 @@ namespace KSoViepiBD
             catch (System.ServiceModel.CommunicationException)
             {
                 InicializaServer();
-                object[] oo;
-                oo = (object[])pDataIN;
                 object[] oout;
-                int ret = com.EjecutarSQL(oo, out oout, out pStError);
+                int ret = com.EjecutarSQL((object[])pDataIN, out oout, out pStError);
                 pDataOUT = oout;
 
                 return ret;
@@ -619,10 +606,8 @@ namespace KSoViepiBD
             catch (System.TimeoutException)
             {
                 InicializaServer();
-                object[] oo;
-                oo = (object[])pDataIN;
                 object[] oout;
-                int ret = com.EjecutarSQL(oo, out oout, out pStError);
+                int ret = com.EjecutarSQL((object[])pDataIN, out oout, out pStError);
                 pDataOUT = oout;
 
                 return ret;
