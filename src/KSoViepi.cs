@@ -123,11 +123,11 @@ namespace KSoViepiBD
             }
             try
             {
-                object uu = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pv, ref OwnerData);
+                object records = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pv, ref OwnerData);
                 // Params always comes back to the caller as "". Any values the service wrote into
                 // pv are discarded.
                 Params = "";
-                return uu;
+                return records;
             }
             catch (System.ServiceModel.FaultException ex)
             {
@@ -140,17 +140,17 @@ namespace KSoViepiBD
                 // Retries once with the same pv and CommandText after reconnecting. An exception
                 // raised by the retry is not wrapped.
                 InicializaServer();
-                object uu = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pv, ref OwnerData);
+                object records = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pv, ref OwnerData);
                 Params = "";
-                return uu;
+                return records;
 
             }
             catch (System.TimeoutException)
             {
                 InicializaServer();
-                object uu = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pv, ref OwnerData);
+                object records = com.AS_GetRecords(ProviderName, Count, out RecsOut, Options, CommandText, ref pv, ref OwnerData);
                 Params = "";
-                return uu;
+                return records;
 
             }
             catch (Exception ex)
@@ -381,21 +381,21 @@ namespace KSoViepiBD
         /// </summary>
         public int Generic(object pDataIN, out object pDataOUT)
         {
-            object[] oo;
+            object[] dataIn;
             if (!(pDataIN is System.DBNull))
             {
-                oo = (object[])pDataIN;
+                dataIn = (object[])pDataIN;
             }
             else
             {
-                oo = new object[1];
-                oo[0] = "";
+                dataIn = new object[1];
+                dataIn[0] = "";
             }
 
             try
             {
                 object[] oout;
-                int ret = com.Generic(oo, out oout);
+                int ret = com.Generic(dataIn, out oout);
                 pDataOUT = oout;
 
                 return ret;
